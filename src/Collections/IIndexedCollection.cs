@@ -1,0 +1,230 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading.Tasks;
+
+using GarsaNo.Collections.Interfaces;
+
+using GarsaNo.Diagnostics.Debugging.ViewProxies;
+using GarsaNo.ObjectModel.Interfaces;
+using GarsaNo.Utilities;
+using GarsaNo.Utilities.Enums;
+
+namespace GarsaNo.Collections
+{
+    [DebuggerDisplay("Count = {Count}", Type = "IIIndexedCollection")]
+    [DebuggerTypeProxy(typeof(ReadOnlyCollectionDebugView<>))]
+    public sealed class IIndexedCollection<T> : IIIndexedCollection<T> where T : IIndexed
+    {
+        private static readonly EqualityComparer<T> _EqualityComparer = EqualityComparer<T>.Default;
+
+        private bool _Sorted = true;
+
+        private readonly ContiguousCollection<T>     _Collection     = new ContiguousCollection<T>();
+        private readonly object                      _CollectionLock = new object();
+
+        private uint    _CurrentIndex;
+        private readonly object _CurrentIndexLock = new object();
+
+        private void _Sort()
+        {
+            MicrosoftMemory.RentBuffer<T>((ulong)_Collection.Count, (T[] _Buffer) =>
+            {
+                object BufferLock = new object();
+                uint UnsortedCount = 0;
+
+                Parallel.ForEach(_Collection, (Item, PState, PIndex) =>
+                {
+                    if (_Collection[(uint)PIndex].Index != PIndex)
+                    {
+                        lock (BufferLock)
+                        {
+                            _Buffer[UnsortedCount++] = Item;
+                        }
+                    }
+                });
+
+                T item;
+
+                for (uint i = 0; i < UnsortedCount; i++)
+                {
+                    item = _Buffer[i];
+
+                    _Collection[item.Index] = item;
+                }
+            });
+
+            _Sorted = true;
+        }
+
+        #region IIndexedCollection
+
+        /// <remarks>Will lock until the collection is not being modified.</remarks>
+        public int Count
+        {
+            get
+            {
+                lock (_CollectionLock)
+                {
+                    return (int)_Collection.Count;
+                }
+            }
+        }
+
+        /// <inheritdoc cref="IIIndexedCollection{T}.IndexedObjectAdd{TTarget}(Func{uint, TTarget})"/>
+        public TTarget IndexedObjectAdd<TTarget>(Func<uint, TTarget> IndexerDelegate) where TTarget : T
+        {
+            _ = IndexerDelegate.AssertArgumentNotNull();
+
+            uint Index = 0;
+            TTarget NewObject;
+
+            lock (_CurrentIndexLock)
+            {
+                Index = _CurrentIndex;
+
+                _CurrentIndex++;
+            }
+
+            NewObject = IndexerDelegate(Index);
+
+            if (NewObject.Index != Index)
+            {
+                ThrowHelper.Throw(ExceptionTypeTarget.InvalidOperation,
+                                  ThrowHelper.GetMessage(ExceptionMessageTemplate.ArgumentOutOfRangeMessage, NewObject.Index),
+                                  nameof(IndexedObjectAdd));
+            }
+
+            lock (_CollectionLock)
+            {
+                if (_Collection.Count != Index)
+                {
+                    _Sorted = false;
+                }
+
+                _Collection.Add(NewObject);
+            }
+
+            return NewObject;
+        }
+
+        /// <inheritdoc cref="IIIndexedCollection{T}.Clear(bool)"/>
+        public void Clear(bool Trim = true)
+        {
+            lock (_CollectionLock)            
+            {
+                _Collection.Clear();
+
+                if (Trim)
+                {
+                    _Collection.TrimExcess();
+                }
+
+                _CurrentIndex = 0;
+            }
+        }
+
+        /// <inheritdoc cref="IReadOnlyIIndexedCollection{T}.ElementWithIndexOrDefault(uint)"/>
+        public T ElementWithIndexOrDefault(uint Index)
+        {
+            for (uint Iter = 0; Iter < _Collection.Count; Iter++)
+            {
+                T Item = _Collection[Iter];
+
+                if (Item.Index == Index)
+                {
+                    return _Collection[Iter];
+                }
+            }
+
+            return default;
+        }
+
+        /// <inheritdoc cref="IReadOnlyIIndexedCollection{T}.IndexOfElement(IEquatable{T})"/>
+        public uint? IndexOfElement(IEquatable<T> Match)
+        {
+            if (Match != null)
+            {
+                for (uint Iter = 0; Iter < _Collection.Count; Iter++)
+                {
+                    if (Match.Equals(_Collection[Iter]))
+                    {
+                        return _Collection[Iter].Index;
+                    }
+                }
+            }
+
+            return default;
+        }
+
+        /// <inheritdoc cref="IReadOnlyIIndexedCollection{T}.TryGetValue(T, out T)"/>
+        public bool TryGetValue(T Match, out T Value)
+        {
+            Value = default;
+
+            for (uint Iter = 0; Iter < _Collection.Count; Iter++)
+            {
+                if (_EqualityComparer.Equals(_Collection[Iter], Match))
+                {
+                    Value = _Collection[Iter];
+
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <inheritdoc cref="IReadOnlyIIndexedCollection{T}.TryGetValue(Predicate{T}, out T)"/>
+        public bool TryGetValue(Predicate<T> Predicate, out T Value)
+        {
+            _ = Predicate.AssertArgumentNotNull();
+
+            Value = default;
+
+            for (uint Iter = 0; Iter < _Collection.Count; Iter++)
+            {
+                if (Predicate(_Collection[Iter]))
+                {
+                    Value = _Collection[Iter];
+
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        #endregion
+
+        #region ICollection<T>
+
+        /// <inheritdoc cref="IEnumerable{T}.GetEnumerator"/>
+        public IEnumerator<T> GetEnumerator()
+        {
+            lock (_CollectionLock)
+            {
+                if (!_Sorted)
+                {
+                    _Sort();
+                }
+            }
+
+            uint Iter = 0;
+            T Item;
+
+            while (Iter < _Collection.Count)
+            {
+                Item = _Collection[Iter];
+
+                yield return Item;
+
+                Iter++;
+            }
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() => GetEnumerator();
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+namespace GarsaNo.Events.Enums
+{
+    public enum EventType
+    { 
+        Notification,
+        Exception
+    }
+}

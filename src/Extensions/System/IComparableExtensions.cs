@@ -1,0 +1,48 @@
+using System;
+using GarsaNo.Utilities;
+using GarsaNo.Utilities.Enums;
+using System.Runtime.CompilerServices;
+using System.Diagnostics.CodeAnalysis;
+
+namespace GarsaNo.Extensions.System 
+{
+
+    public static class IComparableExtensions 
+    {
+		public static T CheckRangeThrow<T>(
+			this T This, 
+			T LowerBound, 
+			T UpperBound, 
+			ExceptionTypeTarget ExceptionType, 
+			[CallerMemberName] String CallerMemberName = ""
+		) where T : IComparable<T>
+        {
+			if (This.CompareTo(LowerBound) < 0 || This.CompareTo(UpperBound) > 0)
+				return (T)ThrowHelper.Throw(ExceptionType, This, CallerMemberName);
+			else
+				return This;
+		}
+
+		public static T CheckRangeThrow<T>(
+			this T This, 
+			T LowerBound, 
+			T UpperBound, 
+			[CallerMemberName] String CallerMemberName = ""
+		) where T : IComparable<T>
+		{
+			return This.CheckRangeThrow(LowerBound, UpperBound, ExceptionTypeTarget.ArgumentOutOfRange, CallerMemberName);
+		}
+        
+		public static (T, T) CheckRangeThrow<T>(
+			this (T, T) This, 
+			T LowerBound, 
+			T UpperBound, 
+			[CallerMemberName] String CallerMemberName = ""
+		) where T : IComparable<T>
+        {
+			_ = This.Item1.CheckRangeThrow(LowerBound, UpperBound, ExceptionTypeTarget.ArgumentOutOfRange, CallerMemberName);
+			_ = This.Item2.CheckRangeThrow(LowerBound, UpperBound, ExceptionTypeTarget.ArgumentOutOfRange, CallerMemberName);
+			return This;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using System;
+
+using GarsaNo.Compatibility;
+
+namespace GarsaNo.ObjectModel.Interfaces
+{
+    public interface IColour : ISolidColour, IEquatable<ISolidColour>, IEquatable<IColour>
+    {
+        float Alpha { get; }
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+using GarsaNo.Compatibility;
+
+namespace GarsaNo.ObjectModel.Interfaces
+{
+    public interface IColourChannelScale : IEquatable<IColourChannelScale>
+    {   
+        float Min { get; }
+
+        float Max { get; }
+    }
+}

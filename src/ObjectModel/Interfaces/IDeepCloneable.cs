@@ -1,0 +1,7 @@
+namespace GarsaNo.ObjectModel.Interfaces
+{
+    public interface IDeepCloneable<out T> where T : IDeepCloneable<T>
+    {   
+        T DeepClone();
+    }
+}
