@@ -45,7 +45,7 @@ namespace GarsaNo.Collections
         internal ContiguousCollection([NotNull] T[] Collection, bool EnableParallelLookup = false) : this(0, EnableParallelLookup)
         {
             _Content = Collection ?? _Empty;
-            Count = (uint)_Content.Length;
+            Count = Capacity = (uint)_Content.Length;
         }
 
         /// <summary>Constructs an empty <see cref="ContiguousCollection{T}"/> with the specified Capacity.</summary>
@@ -205,7 +205,7 @@ namespace GarsaNo.Collections
                             Test(stopwatch, this, ref dummy, ref secondary_cpu);
                         }
 
-                        Remove(dummy);
+                        RemoveAt((int)Count - 1);
 
                         _LPC = Convert.ToUInt32(secondary_cpu.Ticks / same_cpu.Ticks) * _EffectiveProcessorCount;
                         
@@ -222,6 +222,9 @@ namespace GarsaNo.Collections
                 UsingParallelLookup = Enable;
             }
         }
+
+        /// <inheritdoc cref="IContiguousCollection{T}.GetArray"/>
+        public ref readonly T[] GetArray() => ref _Content;
 
         #region ICollection
 
@@ -251,9 +254,9 @@ namespace GarsaNo.Collections
         /// <inheritdoc cref="IReadOnlyContiguousCollection{T}.this[uint]"/>
         public T this[uint Index]
         {
-            get => _Content[Index.CheckRangeThrow(0, Count - 1)];
+            get => _Content[Index.CheckRangeThrow<uint>(0, Count - 1)];
 
-            set => _Content[Index.CheckRangeThrow(0, Count - 1)] = value;
+            set => _Content[Index.CheckRangeThrow<uint>(0, Count - 1)] = value;
         }
 
         /// <summary>List accessor by signed index.</summary>

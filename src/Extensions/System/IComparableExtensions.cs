@@ -25,12 +25,12 @@ namespace GarsaNo.Extensions.System
 
 		public static T CheckRangeThrow<T>(
 			this T This, 
-			T LowerBound, 
-			T UpperBound, 
-			[CallerMemberName] String CallerMemberName = ""
+			T Low, 
+			T High, 
+			[CallerMemberName] String Source = ""
 		) where T : IComparable<T>
 		{
-			return This.CheckRangeThrow(LowerBound, UpperBound, ExceptionTypeTarget.ArgumentOutOfRange, CallerMemberName);
+			return This.CheckRangeThrow(Low, High, ExceptionTypeTarget.ArgumentOutOfRange, Source);
 		}
         
 		public static (T, T) CheckRangeThrow<T>(

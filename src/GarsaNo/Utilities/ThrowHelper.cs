@@ -6,19 +6,19 @@ namespace GarsaNo.Utilities
 {
     public static class ThrowHelper
     {
-        public static T AssertArgumentNotNull<T>(T Value, Interfaces.IExceptionMessageParameters MessageParameters = default, [global::System.Runtime.CompilerServices.CallerMemberName] string MemberName = "")
+        public static T AssertArgumentNotNull<T>(this T Value, Interfaces.IExceptionMessageParameters MessageParameters = default, [global::System.Runtime.CompilerServices.CallerMemberName] string Source = "")
         {
-            if (Value == null) { Throw(Enums.ExceptionTypeTarget.ArgumentNull, GetMessage(MessageParameters), MemberName); }
+            if (Value == null) { Throw(Enums.ExceptionTypeTarget.ArgumentNull, GetMessage(MessageParameters), Source); }
             return Value;
         }
-        public static ReadOnlySpan<T> AssertArgumentNotNull<T>(ReadOnlySpan<T> Value, Interfaces.IExceptionMessageParameters MessageParameters = default, [global::System.Runtime.CompilerServices.CallerMemberName] string MemberName = "")
+        public static ReadOnlySpan<T> AssertArgumentNotNull<T>(this ReadOnlySpan<T> Value, Interfaces.IExceptionMessageParameters MessageParameters = default, [global::System.Runtime.CompilerServices.CallerMemberName] string Source = "")
         {
-            if (Value == null) { Throw(Enums.ExceptionTypeTarget.ArgumentNull, MessageParameters.GetMessage(), MemberName); }
+            if (Value == null) { Throw(Enums.ExceptionTypeTarget.ArgumentNull, MessageParameters.GetMessage(), Source); }
             return Value;
         }
-        public static Span<T> AssertArgumentNotNull<T>(Span<T> Value, Interfaces.IExceptionMessageParameters MessageParameters = default, [global::System.Runtime.CompilerServices.CallerMemberName] string MemberName = "")
+        public static Span<T> AssertArgumentNotNull<T>(this Span<T> Value, Interfaces.IExceptionMessageParameters MessageParameters = default, [global::System.Runtime.CompilerServices.CallerMemberName] string Source = "")
         {
-            if (Value == null) { Throw(Enums.ExceptionTypeTarget.ArgumentNull, MessageParameters.GetMessage(), MemberName); }
+            if (Value == null) { Throw(Enums.ExceptionTypeTarget.ArgumentNull, MessageParameters.GetMessage(), Source); }
             return Value;
         }
 

@@ -1,7 +1,5 @@
 using System;
 
-using GarsaNo.Compatibility;
-
 namespace GarsaNo.ObjectModel.Interfaces
 {
     public interface IColour : ISolidColour, IEquatable<ISolidColour>, IEquatable<IColour>

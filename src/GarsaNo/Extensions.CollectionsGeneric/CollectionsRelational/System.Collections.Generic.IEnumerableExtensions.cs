@@ -201,6 +201,8 @@ namespace GarsaNo.Extensions.System.Collections.Generic
             return IsEquivalent;
         }                
 
+        private static bool _IsOfType<TThis, TOther>(TThis ThisCurrent, TOther OtherCurrent, TypeCode TypeCode) => ThisCurrent.Equals(OtherCurrent._TryGetEquivalentType(TypeCode));
+
         #endregion
 
         #region  Has
