@@ -133,7 +133,7 @@ namespace GarsaNo.Tests
         }
 
         [Fact]
-        public void IIndexedCollectionSortsItemsAddedOutOfOrder()
+        public async Task IIndexedCollectionSortsItemsAddedOutOfOrder()
         {
             var Items = new IIndexedCollection<Item>();
             using var Started = new ManualResetEventSlim();
@@ -142,7 +142,7 @@ namespace GarsaNo.Tests
             Started.Wait();
             Items.IndexedObjectAdd(Index => new Item(Index, "early"));
             Gate.Set();
-            First.Wait();
+            await First;
 
             Assert.Equal(new[] { "late", "early" }, Items.Select(Each => Each.Name));
         }
