@@ -297,6 +297,7 @@ namespace GarsaNo.Collections
 
                         using var TokenSournce = new CancellationTokenSource();
                         CancellationToken Token = TokenSournce.Token;
+                        object ResultLock = new object();
 
                         Partitions
                             .ForEach(Partition => Task.Run(() =>
@@ -305,8 +306,19 @@ namespace GarsaNo.Collections
 
                                 if (FindIndex > -1)
                                 {
-                                    Result = Partition.Start + FindIndex;
-                                    TokenSournce.Cancel();
+                                    lock (ResultLock)
+                                    {
+                                        if (Result < 0 || Partition.Start + FindIndex < Result)
+                                        {
+                                            Result = Partition.Start + FindIndex;
+                                        }
+                                    }
+
+                                    //only the first partition's match is sure to be the first occurrence.
+                                    if (Partition.Start == 0)
+                                    {
+                                        TokenSournce.Cancel();
+                                    }
                                 }
                             }))
                             .WaitAll(Token);

@@ -24,6 +24,8 @@ namespace GarsaNo.Collections
         private readonly object                      _CollectionLock = new object();
 
         private uint    _CurrentIndex;
+        private uint    _ClearCount;
+        private readonly Stack<uint> _ReturnedIndices = new Stack<uint>();
         private readonly object _CurrentIndexLock = new object();
 
         private void _Sort()
@@ -77,26 +79,49 @@ namespace GarsaNo.Collections
             _ = IndexerDelegate.AssertArgumentNotNull();
 
             uint Index = 0;
+            uint ClearCount;
             TTarget NewObject;
 
             lock (_CurrentIndexLock)
             {
-                Index = _CurrentIndex;
+                //an index that a failed add handed back is given out first, so that no index is left out.
+                Index = _ReturnedIndices.Count > 0 ? _ReturnedIndices.Pop() : _CurrentIndex++;
 
-                _CurrentIndex++;
+                ClearCount = _ClearCount;
             }
 
-            NewObject = IndexerDelegate(Index);
-
-            if (NewObject.Index != Index)
+            try
             {
-                ThrowHelper.Throw(ExceptionTypeTarget.InvalidOperation,
-                                  ThrowHelper.GetMessage(ExceptionMessageTemplate.ArgumentOutOfRangeMessage, NewObject.Index),
-                                  nameof(IndexedObjectAdd));
+                NewObject = IndexerDelegate(Index);
+
+                if (NewObject.Index != Index)
+                {
+                    ThrowHelper.Throw(ExceptionTypeTarget.InvalidOperation,
+                                      ThrowHelper.GetMessage(ExceptionMessageTemplate.ArgumentOutOfRangeMessage, NewObject.Index),
+                                      nameof(IndexedObjectAdd));
+                }
+            }
+            catch
+            {
+                lock (_CurrentIndexLock)
+                {
+                    if (ClearCount == _ClearCount)
+                    {
+                        _ReturnedIndices.Push(Index);
+                    }
+                }
+
+                throw;
             }
 
             lock (_CollectionLock)
             {
+                //a Clear since the index was given out has removed this object already.
+                if (ClearCount != _ClearCount)
+                {
+                    return NewObject;
+                }
+
                 if (_Collection.Count != Index)
                 {
                     _Sorted = false;
@@ -120,7 +145,12 @@ namespace GarsaNo.Collections
                     _Collection.TrimExcess();
                 }
 
-                _CurrentIndex = 0;
+                lock (_CurrentIndexLock)
+                {
+                    _CurrentIndex = 0;
+                    _ReturnedIndices.Clear();
+                    _ClearCount++;
+                }
             }
         }
 
@@ -204,9 +234,13 @@ namespace GarsaNo.Collections
         {
             lock (_CollectionLock)
             {
-                if (!_Sorted)
+                lock (_CurrentIndexLock)
                 {
-                    _Sort();
+                    //while an add is between its index and its object, its index is missing and a sort can't place the others.
+                    if (!_Sorted && _Collection.Count == _CurrentIndex - _ReturnedIndices.Count)
+                    {
+                        _Sort();
+                    }
                 }
             }
 

@@ -85,6 +85,7 @@ namespace GarsaNo.Tests
             Assert.Equal(200000u, Large.Count);
             Assert.Equal(123456, Large.IndexOf(123456));
             Assert.Equal(-1, Large.IndexOf(-5));
+            Assert.Equal(0, new ContiguousCollection<int>(Enumerable.Repeat(7, 200000), true).IndexOf(7));
 
             var Words = new ContiguousCollection<string>(new[] { "alpha", "beta", "gamma" }, true);
             Assert.Equal(new[] { "alpha", "beta", "gamma" }, Words);
@@ -127,6 +128,8 @@ namespace GarsaNo.Tests
             Assert.Equal(12u, Items.IndexOfElement(new Item(12, "item12")));
 
             Assert.Throws<InvalidOperationException>(() => Items.IndexedObjectAdd(Index => new Item(Index + 1, "wrong")));
+            Assert.Equal(40u, Items.IndexedObjectAdd(Index => new Item(Index, "next")).Index);
+            Assert.Equal("next", Items.Last().Name);
 
             Items.Clear();
             Assert.Equal(0u, Items.IndexedObjectAdd(Index => new Item(Index, "first")).Index);
@@ -141,10 +144,21 @@ namespace GarsaNo.Tests
             Task First = Task.Run(() => Items.IndexedObjectAdd(Index => { Started.Set(); Gate.Wait(); return new Item(Index, "late"); }));
             Started.Wait();
             Items.IndexedObjectAdd(Index => new Item(Index, "early"));
+            Assert.Equal(new[] { "early" }, Items.Select(Each => Each.Name));
             Gate.Set();
             await First;
 
             Assert.Equal(new[] { "late", "early" }, Items.Select(Each => Each.Name));
+
+            Started.Reset();
+            Gate.Reset();
+            First = Task.Run(() => Items.IndexedObjectAdd(Index => { Started.Set(); Gate.Wait(); return new Item(Index, "cleared"); }));
+            Started.Wait();
+            Items.Clear();
+            Gate.Set();
+            await First;
+            Assert.Empty(Items);
+            Assert.Equal(0u, Items.IndexedObjectAdd(Index => new Item(Index, "first")).Index);
         }
     }
 }

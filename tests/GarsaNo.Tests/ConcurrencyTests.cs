@@ -34,6 +34,16 @@ namespace GarsaNo.Tests
                 Waiter.CancelAfter(100);
                 Assert.ThrowsAny<OperationCanceledException>(() => Waiter.Wait());
             }
+
+            var AsyncWaiter = new TaskWaiter();
+            bool Done = false;
+            AsyncWaiter.Run(async () => { await Task.Delay(100); Done = true; });
+            AsyncWaiter.Wait();
+            Assert.True(Done);
+            AsyncWaiter.Add(Task.Delay(50));
+            AsyncWaiter.Cancel();
+            AsyncWaiter.Run(() => { });
+            Assert.True(Task.Run(AsyncWaiter.Dispose).Wait(5000));
         }
 
         [Fact]
@@ -49,6 +59,12 @@ namespace GarsaNo.Tests
             Assert.All(Tasks, Each => Assert.True(Each.IsCompleted));
 
             ((Task[])null).WaitAll();
+
+            var Never = new TaskCompletionSource<bool>();
+            Source.CancelAfter(100);
+            Assert.True(Task.Run(() => new[] { Never.Task, Never.Task }.WaitAll(Source.Token)).Wait(5000));
+            Assert.True(Task.Run(() => new[] { Task.CompletedTask }.WaitAll()).Wait(5000));
+            Never.SetResult(true);
         }
     }
 }

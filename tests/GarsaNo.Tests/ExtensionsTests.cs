@@ -96,6 +96,8 @@ namespace GarsaNo.Tests
             Assert.Equal("123", Numbers.SequenceToString());
             Assert.Equal("1, 2", ((Span<int>)new[] { 1, 2 }).SequenceToString(", "));
             Assert.Equal("3", ReadOnly.SequenceToString());
+            Assert.Equal(", a", ((IEnumerable<string>)new[] { null, "a" }).SequenceToString(", "));
+            Assert.Equal("a", new[] { "a", null }.SequenceToString());
 
             var Chunks = Enumerable.Range(1, 7).ToList().Chunk(3);
             Assert.Equal(new[] { new[] { 1, 2, 3 }, new[] { 4, 5, 6 }, new[] { 7 } }, Chunks);
@@ -113,9 +115,17 @@ namespace GarsaNo.Tests
             Assert.True(new[] { 1, 2, 3 }.IsEquivalentTo(new object[] { 3L, 2.0, 1 }));
             Assert.False(new[] { 1, 2, 3 }.IsEquivalentTo(new long[] { 3, 2, 4 }));
             Assert.True(new[] { "a", null }.IsEquivalentTo(new[] { null, "a" }));
+            Assert.False(new[] { 1, 2 }.IsEquivalentTo(new long[] { 1, 2, 3 }));
+            Assert.False(new[] { 1, 1, 2 }.IsEquivalentTo(new[] { 1, 3, 2 }));
+            Assert.True(new[] { 1, 2 }.IsEquivalentTo(Enumerable.Range(1, 2)));
+            Assert.True(new object[] { 1, null }.IsEquivalentTo(new object[] { null, 1 }));
 
             Assert.True(new ArrayList { 1, 2, 3 }.IsEquivalentTo(new ArrayList { 3L, 2.0, 1 }));
             Assert.False(new ArrayList { 1, 2, 3 }.IsEquivalentTo(new ArrayList { 3L, 2L, 4L }));
+            Assert.False(new ArrayList { 1, 2 }.IsEquivalentTo(new ArrayList { 1, 2, 3 }));
+            Assert.False(new ArrayList { 1, 1, 2 }.IsEquivalentTo(new ArrayList { 1, 3, 2 }));
+            Assert.True(new ArrayList { 1, 2 }.IsEquivalentTo(Enumerable.Range(1, 2)));
+            Assert.True(new ArrayList { 1, null }.IsEquivalentTo(new ArrayList { null, 1 }));
 
             Assert.Equal(42, "42".ToNumeric<int>());
             Assert.True(5.IsEquivalentTo(5L));

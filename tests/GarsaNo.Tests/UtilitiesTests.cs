@@ -76,6 +76,7 @@ namespace GarsaNo.Tests
 
             Assert.Equal(MicrosoftMemory.GetorCreateCacheKey(typeof(int), "Member"), MicrosoftMemory.GetorCreateCacheKey(typeof(int), "Member"));
             Assert.NotEqual(MicrosoftMemory.GetorCreateCacheKey(typeof(int), "Member"), MicrosoftMemory.GetorCreateCacheKey(typeof(long), "Member"));
+            Assert.NotEqual(MicrosoftMemory.GetorCreateCacheKey(typeof((int, int)), "Member"), MicrosoftMemory.GetorCreateCacheKey(typeof((long, long)), "Member"));
             Assert.Throws<ArgumentOutOfRangeException>(() => MicrosoftMemory.RentBuffer<int>((ulong)int.MaxValue + 1));
         }
 

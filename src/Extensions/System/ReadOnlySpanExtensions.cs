@@ -27,11 +27,11 @@ namespace GarsaNo.Extensions.System
 					if ( Enumerator.MoveNext() )
 					{
 						Buffer = new StringBuilder();
-						Buffer.Append( Enumerator.Current.ToString() );
+						Buffer.Append( Enumerator.Current?.ToString() );
 						while (Enumerator.MoveNext())
 						{
 							Buffer.Append(Separator);
-							Buffer.Append(Enumerator.Current.ToString());
+							Buffer.Append(Enumerator.Current?.ToString());
 						}
 					}
 				}
@@ -39,7 +39,7 @@ namespace GarsaNo.Extensions.System
 				{
 					Buffer = new StringBuilder();
 					foreach (var Each in This)
-						Buffer.Append(Each.ToString());
+						Buffer.Append(Each?.ToString());
 				}
 
 				Result = Buffer?.ToString();

@@ -27,17 +27,17 @@ namespace GarsaNo.Extensions.System
 					var Enumerator = This.GetEnumerator();
 					if ( Enumerator.MoveNext() )
 					{
-						Buffer.Append( Enumerator.Current.ToString() );
+						Buffer.Append( Enumerator.Current?.ToString() );
 						while (Enumerator.MoveNext())
 						{
 							Buffer.Append(Separator);
-							Buffer.Append(Enumerator.Current.ToString());
+							Buffer.Append(Enumerator.Current?.ToString());
 						}
 					}
 				}
 				else
 					foreach (var Each in This)
-						Buffer.Append(Each.ToString());
+						Buffer.Append(Each?.ToString());
 
 				Result = Buffer.ToString();
 			}

@@ -105,7 +105,7 @@ namespace GarsaNo.Utilities
         {
             lock (_CacheKeysLock)
             {
-                var Key = $"{ThrowHelper.AssertArgumentNotNull(MemberName)}{ThrowHelper.AssertArgumentNotNull(Target).Name}";
+                var Key = $"{ThrowHelper.AssertArgumentNotNull(MemberName)}{ThrowHelper.AssertArgumentNotNull(Target).AssemblyQualifiedName}";
                 if (_TypeCacheKeys.TryGetValue(Key, out var Target_Guid))
                 { return Target_Guid; }
                 Target_Guid = Guid.NewGuid();

@@ -60,12 +60,12 @@ namespace GarsaNo.Extensions.System.Collections.Generic
                 if (ThisEnumerator.MoveNext())
                 {
                     SB = new StringBuilder();
-                    SB.Append(ThisEnumerator.Current.ToString()); 
+                    SB.Append(ThisEnumerator.Current?.ToString()); 
                     
                     while (ThisEnumerator.MoveNext())
                     {
                         SB.Append(Separator); 
-                        SB.Append(ThisEnumerator.Current.ToString());
+                        SB.Append(ThisEnumerator.Current?.ToString());
                     }
                 }
             }
@@ -74,7 +74,7 @@ namespace GarsaNo.Extensions.System.Collections.Generic
                 SB = new StringBuilder();
                 while (ThisEnumerator.MoveNext())
                 {
-                    SB.Append(ThisEnumerator.Current.ToString());
+                    SB.Append(ThisEnumerator.Current?.ToString());
                 }
             }
 
@@ -93,6 +93,7 @@ namespace GarsaNo.Extensions.System.Collections.Generic
 
                 ulong CountExpected = 0;
                 ulong CountMatched = 0;
+                HashSet<ulong> MatchedPositions = new HashSet<ulong>();//each item of Other matches one item of This at most.
 
 
                IEnumerator<TThis> ThisEnumerator=ThrowHelper.AssertArgumentNotNull(This.GetEnumerator(),Source:"IsEquivalentTo");
@@ -173,7 +174,7 @@ namespace GarsaNo.Extensions.System.Collections.Generic
 
                             TOther OtherCurrent = OtherEnumerator.Current;
 
-                            ItemMatched = _IsOfType(ThisCurrent,OtherCurrent,TypeCode ?? Type.GetTypeCode(ThisEnumerator.Current.GetType()));
+                            ItemMatched = !(OtherCurrent is null) && _IsOfType(ThisCurrent,OtherCurrent,TypeCode ?? Type.GetTypeCode(ThisEnumerator.Current.GetType())) && MatchedPositions.Add(CheckedCount);
 
                             if(ItemMatched)
                             {
@@ -188,14 +189,14 @@ namespace GarsaNo.Extensions.System.Collections.Generic
                     
                     if(ItemMatched)
                     {
-                        OtherEnumerator.Reset();
+                        OtherEnumerator = Other.GetEnumerator();
                     }
 
                     //die(-1) if we did not match current item Strong Type
                     IsEquivalent = !ItemMatched;
                 }
 
-                IsEquivalent = !IsEquivalent && CountExpected == CountMatched;
+                IsEquivalent = !IsEquivalent && CountExpected == CountMatched && CountMatched == (ulong)global::System.Linq.Enumerable.LongCount(Other);
             }
 
             return IsEquivalent;

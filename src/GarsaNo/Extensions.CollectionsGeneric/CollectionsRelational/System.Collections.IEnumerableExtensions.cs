@@ -59,6 +59,7 @@ namespace GarsaNo.Extensions.System.Collections
 
                 ulong CountExpected = 0;
                 ulong CountMatched = 0;
+                global::System.Collections.Generic.HashSet<ulong> MatchedPositions = new global::System.Collections.Generic.HashSet<ulong>();//each item of Other matches one item of This at most.
 
 
                 IEnumerator ThisEnumerator=ThrowHelper.AssertArgumentNotNull(This.GetEnumerator(),Source:"IsEquivalentTo");
@@ -139,8 +140,8 @@ namespace GarsaNo.Extensions.System.Collections
 
                             object OtherCurrent = OtherEnumerator.Current;
 
-                            var Equivalent = ThisCurrent.Equals( OtherCurrent._TryGetEquivalentType(Type.GetTypeCode(ThisCurrent.GetType())));
-                            ItemMatched = Equivalent;
+                            var Equivalent = !(OtherCurrent is null) && ThisCurrent.Equals( OtherCurrent._TryGetEquivalentType(Type.GetTypeCode(ThisCurrent.GetType())));
+                            ItemMatched = Equivalent && MatchedPositions.Add(CheckedCount);
 
                             if(ItemMatched)
                             {
@@ -155,14 +156,14 @@ namespace GarsaNo.Extensions.System.Collections
                     
                     if(ItemMatched)
                     {
-                        OtherEnumerator.Reset();
+                        OtherEnumerator = Other.GetEnumerator();
                     }
 
                     //die(-1) if we did not match current item Strong Type
                     IsEquivalent = !ItemMatched;
                 }
 
-                IsEquivalent = !IsEquivalent && CountExpected == CountMatched;
+                IsEquivalent = !IsEquivalent && CountExpected == CountMatched && CountMatched == (ulong)global::System.Linq.Enumerable.LongCount(Other._AsGeneric());
             }
 
             return IsEquivalent;

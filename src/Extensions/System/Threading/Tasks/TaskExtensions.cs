@@ -24,7 +24,8 @@ namespace GarsaNo.Extensions.System.Threading.Tasks
 			{
 				if (_IsCancelled()) LoopSate.Break();
 				if (Task != null && !Task.IsCompleted && !Task.IsCanceled && !Task.IsFaulted)
-					Task.Wait();
+					try { Task.Wait(CancellationToken.GetValueOrDefault()); }
+					catch (OperationCanceledException) { LoopSate.Break(); }
 			};
 			var EnumerationIsIncomplete = true;
 			while (EnumerationIsIncomplete)
@@ -46,7 +47,7 @@ namespace GarsaNo.Extensions.System.Threading.Tasks
 				return;
 			var Enumerator = This.GetEnumerator();
 			if (Enumerator.MoveNext())
-				MicrosoftMemory.RentBuffer<Task>(_BufferSize, Buffer => Enumerator._WaitAll(Buffer));
+				MicrosoftMemory.RentBuffer<Task>(_BufferSize, Buffer => Enumerator._WaitAll(Buffer), true);
 		}
 
 		public static void WaitAll<T>(this IEnumerable<T> This, CancellationToken cancellationToken)
@@ -56,7 +57,7 @@ namespace GarsaNo.Extensions.System.Threading.Tasks
 				return;
 			var Enumerator = This.GetEnumerator();
 			if (Enumerator.MoveNext())
-				MicrosoftMemory.RentBuffer<Task>(_BufferSize, Buffer => Enumerator._WaitAll(Buffer, cancellationToken));
+				MicrosoftMemory.RentBuffer<Task>(_BufferSize, Buffer => Enumerator._WaitAll(Buffer, cancellationToken), true);
 		}
 	}
 }

@@ -18,20 +18,22 @@ namespace GarsaNo.Concurrency
             if (!(Task is null))
             {
                 _CountDownEvent.AddCount();
-                Task.ContinueWith(_Signal, Token, TaskContinuationOptions.ExecuteSynchronously, TaskScheduler.Default);
+                Task.ContinueWith(_Signal, CancellationToken.None, TaskContinuationOptions.ExecuteSynchronously, TaskScheduler.Default);
             }
         }
 
         public Task Run(Action action)
         {
-            _CountDownEvent.AddCount();
-            return Task.Run(() => { try { action(); } finally { _CountDownEvent.Signal(); } }, Token);
+            Task Running = Task.Run(action, Token);
+            Add(Running);
+            return Running;
         }
 
         public Task Run(Func<Task> function)
         {
-            _CountDownEvent.AddCount();
-            return Task.Run(() => { try { return function(); } finally { _CountDownEvent.Signal(); } }, Token);
+            Task Running = Task.Run(function, Token);
+            Add(Running);
+            return Running;
 
         }
 
