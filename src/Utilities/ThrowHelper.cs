@@ -86,7 +86,7 @@ namespace GarsaNo.Utilities
                 case Enums.ExceptionMessageTemplate.ArgumentNullMessage: return "Argument " + Target + " Cannot Be Null.";
                 case Enums.ExceptionMessageTemplate.ArgumentOutOfRangeMessage: return "Invalid Argument Range " + Target + ".";
                 case Enums.ExceptionMessageTemplate.ArraySizeMessage: return "Target " + Target + " Is Incompatable With The Attempted Operation Due To Its Size.";
-                case Enums.ExceptionMessageTemplate.ArraySizeLimitMessage: return $"Target {Target} Is Incompatable With The Attempted Operation Due Length Being at or Over Array Max : {2146435071}.";
+                case Enums.ExceptionMessageTemplate.ArraySizeLimitMessage: return $"Target {Target} Is Incompatable With The Attempted Operation Due Length Being at or Over Array Max : {Constants.MaxArrayLength}.";
                 case Enums.ExceptionMessageTemplate.ExtentionTargetNullMessage: return "Extension Target " + Target + " Cannot Be Null.";
                 case Enums.ExceptionMessageTemplate.InvalidStateMessage: return "State " + Target + " Is Incompatable With The Attempted Operation.";
                 case Enums.ExceptionMessageTemplate.NotImplemenetedMessage: return "Support for " + Target + " Has Not Been Implemented.";
