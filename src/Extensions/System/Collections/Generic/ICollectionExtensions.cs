@@ -16,7 +16,7 @@ namespace GarsaNo.Extensions.System.Collections.Generic
             _=ThrowHelper.AssertArgumentNotNull(This,Source:"AlignToBoundary");
 
 
-            uint PaddingRequired = Boundary>0?(uint)((Boundary - (uint)(This.Count % Boundary)) % Boundary) : 0;
+            uint PaddingRequired = Boundary>0?(Boundary - (uint)(This.Count % Boundary)) % Boundary : 0;
             
             if(PaddingRequired>0)
             {
