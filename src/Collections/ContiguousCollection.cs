@@ -188,7 +188,7 @@ namespace GarsaNo.Collections
 
                 if (Enable)
                 {
-                    if (!_LookUpDelimiters.TryGetValue(typeof(T), out uint _LPC))
+                    if (!_LookUpDelimiters.TryGetValue(typeof(T), out uint LookupDelimiter))
                     {
                         T dummy = default;
                         Stopwatch stopwatch = new Stopwatch();
@@ -207,12 +207,12 @@ namespace GarsaNo.Collections
 
                         RemoveAt((int)Count - 1);
 
-                        _LPC = Convert.ToUInt32(secondary_cpu.Ticks / same_cpu.Ticks) * _EffectiveProcessorCount;
+                        LookupDelimiter = Convert.ToUInt32(secondary_cpu.Ticks / same_cpu.Ticks) * _EffectiveProcessorCount;
                         
-                        _LookUpDelimiters.Add(typeof(T), _LPC);
+                        _LookUpDelimiters.Add(typeof(T), LookupDelimiter);
                     }
 
-                    _LookupDelimiter = _LPC;
+                    _LookupDelimiter = LookupDelimiter;
                 }
                 else
                 {

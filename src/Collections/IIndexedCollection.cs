@@ -30,7 +30,7 @@ namespace GarsaNo.Collections
 
         private void _Sort()
         {
-            MicrosoftMemory.RentBuffer<T>((ulong)_Collection.Count, (T[] _Buffer) =>
+            MicrosoftMemory.RentBuffer<T>(_Collection.Count, (T[] Buffer) =>
             {
                 object BufferLock = new object();
                 uint UnsortedCount = 0;
@@ -41,7 +41,7 @@ namespace GarsaNo.Collections
                     {
                         lock (BufferLock)
                         {
-                            _Buffer[UnsortedCount++] = Item;
+                            Buffer[UnsortedCount++] = Item;
                         }
                     }
                 });
@@ -50,7 +50,7 @@ namespace GarsaNo.Collections
 
                 for (uint i = 0; i < UnsortedCount; i++)
                 {
-                    item = _Buffer[i];
+                    item = Buffer[i];
 
                     _Collection[item.Index] = item;
                 }
@@ -245,13 +245,10 @@ namespace GarsaNo.Collections
             }
 
             uint Iter = 0;
-            T Item;
 
             while (Iter < _Collection.Count)
             {
-                Item = _Collection[Iter];
-
-                yield return Item;
+                yield return _Collection[Iter];
 
                 Iter++;
             }
